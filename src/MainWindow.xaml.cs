@@ -99,6 +99,7 @@ public partial class MainWindow : System.Windows.Window
     {
         if (this.isChromeMouseDown)
         {
+            GoogleChromeHistory.Clear();
             this.ResetChromePosition();
             this.isChromeMouseDown = false;
         }

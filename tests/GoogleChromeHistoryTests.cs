@@ -42,4 +42,19 @@ public class GoogleChromeHistoryTests : System.IDisposable
         Xunit.Assert.All(HistoryFiles, name => Xunit.Assert.False(new System.IO.FileInfo(PathOf(name)).IsReadOnly));
         Xunit.Assert.True(GoogleChromeHistory.IsEnabled);
     }
+
+    [Xunit.Fact]
+    public void ClearEmptiesTheHistoryFilesAndLeavesOtherFiles()
+    {
+        System.IO.File.WriteAllText(PathOf("History"), "visits");
+        System.IO.File.WriteAllText(PathOf("History-journal"), "journal");
+        System.IO.File.WriteAllText(PathOf("Visited Links"), "links");
+        System.IO.File.WriteAllText(PathOf("Bookmarks"), "bookmarks");
+
+        GoogleChromeHistory.Clear();
+
+        Xunit.Assert.All(HistoryFiles, name => Xunit.Assert.Equal("", System.IO.File.ReadAllText(PathOf(name))));
+        Xunit.Assert.False(System.IO.File.Exists(PathOf("History-journal")));
+        Xunit.Assert.Equal("bookmarks", System.IO.File.ReadAllText(PathOf("Bookmarks")));
+    }
 }
