@@ -39,11 +39,11 @@ public partial class MainWindow : System.Windows.Window
         // writes the same target as the base value. Without that, the icon would jump back to the
         // last dragged position set by MouseMove.
         var topAnim = new System.Windows.Media.Animation.DoubleAnimation(32, new System.Windows.Duration(System.TimeSpan.FromMilliseconds(400))) { FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop };
-        topAnim.Completed += (a1, a2) => { System.Windows.Controls.Canvas.SetTop(this.chrome, 32); };
+        topAnim.Completed += (sender, e) => { System.Windows.Controls.Canvas.SetTop(this.chrome, 32); };
         this.chrome.BeginAnimation(System.Windows.Controls.Canvas.TopProperty, topAnim);
 
         var leftAnim = new System.Windows.Media.Animation.DoubleAnimation(99, new System.Windows.Duration(System.TimeSpan.FromMilliseconds(400))) { FillBehavior = System.Windows.Media.Animation.FillBehavior.Stop };
-        leftAnim.Completed += (a1, a2) => { System.Windows.Controls.Canvas.SetLeft(this.chrome, 99); };
+        leftAnim.Completed += (sender, e) => { System.Windows.Controls.Canvas.SetLeft(this.chrome, 99); };
         this.chrome.BeginAnimation(System.Windows.Controls.Canvas.LeftProperty, leftAnim);
     }
 
